@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class EndGame : MonoBehaviour {
+	void OnTriggerEnter(Collider other) {
+		GameController gc = (GameController) Camera.main.GetComponent(typeof(GameController));
+		
+		if (gc.lossCollidersDisabled) {
+			return;
+		}
+		
+		gc.setCrashed();
+		gc.setTimerRunning(false);
+		GameObject go = ((MonoBehaviour) FindObjectOfType(typeof(BallBehaviour))).gameObject;
+		go.GetComponent<BallBehaviour>().disableInput();
+		go.GetComponent<Rigidbody>().isKinematic = true;
+	}
+}

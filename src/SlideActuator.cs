@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class SlideActuator : MonoBehaviour 
+{
+	public Vector3 targetPosition;
+	public float duration;
+	Vector3 startPosition;
+	float startTime;
+	bool sliding;
+	
+	void FixedUpdate () {
+	    if (sliding) {
+			if (Time.time > startTime + duration) {
+				sliding = false;
+				gameObject.transform.position = targetPosition;
+			} else {
+				gameObject.transform.position = Vector3.Slerp (startPosition, targetPosition, (Time.time - startTime) / duration);
+			}
+		}
+	}
+	
+	public void actuate () {
+		Vector3 p = this.gameObject.transform.position;
+		startPosition = new Vector3(p.x, p.y, p.z);
+		sliding = true;
+		startTime = Time.time;
+	}
+}
