@@ -9,7 +9,7 @@ public class JuggledBall : MonoBehaviour {
 	
 	void Update () {
 		if(Time.time > endTime){
-			Destroy(this);
+			Destroy(gameObject);
 		}
 	}
 }

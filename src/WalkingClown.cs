@@ -21,7 +21,7 @@ public class WalkingClown : MonoBehaviour {
 	private Vector3 offsetVector = new Vector3(0,1.5f,0);
 	
 	void Start(){
-		ballTransform = FindObjectOfType(typeof(BallBehaviour)).gameObject.transform;
+		ballTransform = ((MonoBehaviour) FindObjectOfType(typeof(BallBehaviour))).gameObject.transform;
 		setDirection(Direction.angle0);
 		advanceFrame();
 		flattenedClownTransform = Instantiate(flattenedClownPrefab, ballTransform.position, ballTransform.rotation) as Transform;
