@@ -100,7 +100,7 @@ public class Scenes {
 		}
 		TimeStar timeStar = sphere("TimeStar", new Vector3(0f, 0f, 14f), 1f, true).AddComponent<TimeStar>();
 		timeStar.gameObject.AddComponent<MeshRenderer>();
-		timeStar.popParticles = pop;
+		timeStar.popParticles = prefab("TimePopParticles");
 		timeStar.popSound = clip("timePop");
 		WinTrigger win = sphere("WinTrigger", new Vector3(0f, 0f, 20f), 1f, true).AddComponent<WinTrigger>();
 		win.winParticles = prefab("WinParticles");

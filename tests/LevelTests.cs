@@ -29,6 +29,7 @@ public class LevelTests : Play {
 		Engine.Frames(10);
 		Assert.InRange(gc.secondsLeft - seconds, 9.7f, 9.9f);
 		Assert.Equal(1, heard("timePop"));
+		Assert.NotNull(GameObject.Find("TimePopParticles(Clone)"));
 		Assert.Null(GameObject.Find("TimeStar"));
 		Assert.Equal(((int) gc.secondsLeft).ToString(), Scenes.hud()[1]);
 	}
@@ -76,11 +77,12 @@ public class LevelTests : Play {
 	
 	[Fact]
 	public void theStartTriggerRunsTheTimerAndMusicAndTheWinTriggerStopsItWithTheVictoryScreen() {
+		DataAdapter.setVolumeLevel(0.5f);
 		GameController gc = Scenes.level();
 		Input.acceleration = Scenes.flatTilt;
 		AudioSource music = Camera.main.audio;
 		Engine.Frames(20);
-		Assert.True(music.clip.name == "drumroll" && music.loop && music.isPlaying);
+		Assert.True(music.clip.name == "drumroll" && music.loop && music.isPlaying && music.volume == 0.0625f);
 		Assert.Equal(30f, gc.secondsLeft);
 		Engine.Frames(10);
 		Assert.True(music.clip.name == "music" && music.loop && music.isPlaying);
@@ -89,6 +91,7 @@ public class LevelTests : Play {
 		
 		Engine.Frames(80);
 		Assert.True(shows("victoryPopup") && heard("winSound") == 1);
+		Assert.Equal(0.0625f, AudioSource.played.Find(p => p.clip.name == "winSound").volume);
 		Assert.NotNull(GameObject.Find("WinParticles(Clone)"));
 		float seconds = gc.secondsLeft;
 		Vector3 v = ball.GetComponent<Rigidbody>().velocity;
@@ -97,6 +100,12 @@ public class LevelTests : Play {
 		Assert.Equal(v, ball.GetComponent<Rigidbody>().velocity);
 		Scenes.tapAt(540f, 540f);
 		Assert.Equal("MainMenu", Application.loadedLevelName);
+		
+		gc = Scenes.level();
+		gc.secondsLeft = 0.5f;
+		Input.acceleration = Scenes.flatTilt;
+		Engine.Frames(70);
+		Assert.Equal(0f, gc.secondsLeft);
 	}
 	
 	[Fact]

@@ -164,8 +164,9 @@ public class PuzzleTests : Play {
 		float least = 0f, most = 0f;
 		for (int i = 0; i < 3000; i++) {
 			Engine.Frame();
-			least = System.Math.Min(least, spot.pointAt.x - 1f);
-			most = System.Math.Max(most, spot.pointAt.z - 2f);
+			float x = spot.pointAt.x - 1f, z = spot.pointAt.z - 2f;
+			least = System.Math.Min(least, System.Math.Min(x, z));
+			most = System.Math.Max(most, System.Math.Max(x, z));
 		}
 		Assert.InRange(least, -5.05f, -4.9f);
 		Assert.InRange(most, 4.9f, 5.05f);

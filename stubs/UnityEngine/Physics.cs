@@ -3,9 +3,20 @@ namespace UnityEngine {
 	public class Rigidbody : Component {
 		public Vector3 velocity;
 		public Vector3 angularVelocity;
-		public bool isKinematic;
+		bool kinematic;
 		public float mass = 1f;
 		internal Vector3 force, torque;
+
+		// a kinematic body is moved by hand alone, and has no velocity of its own
+		public bool isKinematic {
+			get { return kinematic; }
+			set {
+				kinematic = value;
+				if (value) {
+					velocity = angularVelocity = Vector3.zero;
+				}
+			}
+		}
 
 		public void AddForce(Vector3 force) { this.force += force; }
 		public void AddTorque(Vector3 torque) { this.torque += torque; }
