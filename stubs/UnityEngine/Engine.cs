@@ -113,8 +113,11 @@ namespace UnityEngine {
 			List<SphereCollider> spheres = new List<SphereCollider>();
 			foreach (GameObject go in scene) {
 				foreach (Component c in go.components) {
-					if (c is Rigidbody) bodies.Add((Rigidbody) c);
-					if (c is SphereCollider) spheres.Add((SphereCollider) c);
+					if (c is Rigidbody) {
+						bodies.Add((Rigidbody) c);
+					} else if (c is SphereCollider) {
+						spheres.Add((SphereCollider) c);
+					}
 				}
 			}
 			foreach (Rigidbody rb in bodies) {
@@ -154,12 +157,15 @@ namespace UnityEngine {
 				return;
 			}
 			o.destroyed = true;
+			List<Component> ended = new List<Component>();
 			if (go != null) {
 				scene.Remove(go);
+				ended.AddRange(go.components);
 			} else if (component != null) {
 				component.gameObject.components.Remove(component);
+				ended.Add(component);
 			}
-			foreach (Component c in go != null ? go.components : component != null ? new List<Component> { component } : new List<Component>()) {
+			foreach (Component c in ended) {
 				c.destroyed = true;
 				MonoBehaviour b = c as MonoBehaviour;
 				if (b != null) {
