@@ -54,7 +54,7 @@ namespace UnityEngine {
 			send("Update");
 			foreach (MonoBehaviour b in behaviours(true)) {
 				foreach (Coroutine c in b.coroutines.ToArray()) {
-					if (c.ready && !b.destroyed) {
+					if (c.ready) {
 						c.step();
 					}
 				}
@@ -79,7 +79,7 @@ namespace UnityEngine {
 			foreach (GameObject go in scene.ToArray()) {
 				foreach (Component c in go.components) {
 					MonoBehaviour b = c as MonoBehaviour;
-					if (b != null && b.started == started && !b.destroyed && !go.destroyed) {
+					if (b != null && b.started == started) {
 						found.Add(b);
 					}
 				}
@@ -89,9 +89,7 @@ namespace UnityEngine {
 
 		static void send(string methodName) {
 			foreach (MonoBehaviour b in behaviours(true)) {
-				if (!b.destroyed) {
-					call(b, methodName, null);
-				}
+				call(b, methodName, null);
 			}
 		}
 
@@ -131,7 +129,7 @@ namespace UnityEngine {
 			}
 			foreach (Rigidbody rb in bodies) {
 				foreach (SphereCollider sphere in spheres) {
-					if (sphere.gameObject == rb.gameObject || sphere.gameObject.destroyed || rb.gameObject.destroyed) {
+					if (sphere.gameObject == rb.gameObject) {
 						continue;
 					}
 					if ((rb.transform.position - sphere.transform.position).magnitude >= sphere.radius) {

@@ -27,7 +27,7 @@ namespace UnityEngine {
 
 		public static Object FindObjectOfType(Type type) {
 			foreach (GameObject go in Engine.scene) {
-				Component c = go.destroyed ? null : go.GetComponent(type);
+				Component c = go.GetComponent(type);
 				if (c != null) {
 					return c;
 				}
@@ -52,7 +52,7 @@ namespace UnityEngine {
 		public Transform transform { get; private set; }
 
 		public static GameObject Find(string name) {
-			return Engine.scene.Find(go => go.name == name && !go.destroyed);
+			return Engine.scene.Find(go => go.name == name);
 		}
 
 		public T AddComponent<T>() where T : Component, new() {
