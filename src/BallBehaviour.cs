@@ -165,8 +165,8 @@ public class BallBehaviour : MonoBehaviour {
 				autoCorrectStartTime = Time.time;
 				autoCorrectFinalTime = Time.time + AUTO_CORRECT_DURATION;
 				
-				autoCorrectStartAngle = 57.29578f * Mathf.Atan2(ballToCam.x, ballToCam.z);
-				autoCorrectFinalAngle = 57.29578f * Mathf.Atan2(autoCorrectDirection.x, autoCorrectDirection.y);
+				autoCorrectStartAngle = Mathf.Rad2Deg * Mathf.Atan2(ballToCam.x, ballToCam.z);
+				autoCorrectFinalAngle = Mathf.Rad2Deg * Mathf.Atan2(autoCorrectDirection.x, autoCorrectDirection.y);
 			}
 		}
 	}
@@ -294,36 +294,36 @@ public class BallBehaviour : MonoBehaviour {
 			float ballToCamAngle = Mathf.Atan2(ballToCam.x, ballToCam.z);
 			float ballVelocityAngle = Mathf.Atan2(clownFrameVelocity.x, clownFrameVelocity.y);
 			
-			float differenceInAnlges = ballToCamAngle - ballVelocityAngle;
-			differenceInAnlges *= 57.29578f;
+			float differenceInAngles = ballToCamAngle - ballVelocityAngle;
+			differenceInAngles *= Mathf.Rad2Deg;
 			
-			while (differenceInAnlges < 0) {
-				differenceInAnlges += 360;
+			while (differenceInAngles < 0) {
+				differenceInAngles += 360;
 			}
 			
-			while (differenceInAnlges > 360) {
-				differenceInAnlges -= 360;
+			while (differenceInAngles > 360) {
+				differenceInAngles -= 360;
 			}
 			
-			if (differenceInAnlges > 22.5f && differenceInAnlges <= 67.5f) {
+			if (differenceInAngles > 22.5f && differenceInAngles <= 67.5f) {
 				walkingClown.setDirection(WalkingClown.Direction.angle7);
 			}
-			else if (differenceInAnlges > 67.5f && differenceInAnlges <= 112.5f) {
+			else if (differenceInAngles > 67.5f && differenceInAngles <= 112.5f) {
 				walkingClown.setDirection(WalkingClown.Direction.angle6);
 			}
-			else if (differenceInAnlges > 112.5f && differenceInAnlges <= 157.5f) {
+			else if (differenceInAngles > 112.5f && differenceInAngles <= 157.5f) {
 				walkingClown.setDirection(WalkingClown.Direction.angle5);
 			}
-			else if (differenceInAnlges > 70.5f && differenceInAnlges <= 202.5f) {
+			else if (differenceInAngles > 157.5f && differenceInAngles <= 202.5f) {
 				walkingClown.setDirection(WalkingClown.Direction.angle4);
 			}
-			else if (differenceInAnlges > 71.5f && differenceInAnlges <= 247.5f) {
+			else if (differenceInAngles > 202.5f && differenceInAngles <= 247.5f) {
 				walkingClown.setDirection(WalkingClown.Direction.angle3);
 			}
-			else if (differenceInAnlges > 72.5f && differenceInAnlges <= 292.5f) {
+			else if (differenceInAngles > 247.5f && differenceInAngles <= 292.5f) {
 				walkingClown.setDirection(WalkingClown.Direction.angle2);
 			}
-			else if (differenceInAnlges > 73.5f && differenceInAnlges <= 337.5f) {
+			else if (differenceInAngles > 292.5f && differenceInAngles <= 337.5f) {
 				walkingClown.setDirection(WalkingClown.Direction.angle1);
 			}
 			else {

@@ -151,6 +151,7 @@ namespace UnityEngine {
 
 	public static class Mathf {
 		public const float Deg2Rad = (float) (Math.PI / 180.0);
+		public const float Rad2Deg = (float) (180.0 / Math.PI);
 
 		public static float Atan2(float y, float x) { return (float) Math.Atan2(y, x); }
 		public static float Sin(float f) { return (float) Math.Sin(f); }
