@@ -71,9 +71,9 @@ public class BallBehaviour : MonoBehaviour {
 		allowPause = false;
 		
 		// to compensate for widescreen display
-		float az = (4f/3f) / ((float) Screen.width / (float) Screen.height);
+		float widescreenFactor = (4f/3f) / ((float) Screen.width / Screen.height);
 		iconButtonHeight = 128f;
-		iconButtonWidth = iconButtonHeight * az;
+		iconButtonWidth = iconButtonHeight * widescreenFactor;
 		
 		rb = gameObject.GetComponent<Rigidbody>();
 		inputEnabled = false;
@@ -209,11 +209,7 @@ public class BallBehaviour : MonoBehaviour {
 				consecutiveBackwardFrames = 0;
 			}
 			else if (ballToCamMag < 6) {
-				Vector3 toCam;
-				
-				toCam = ballToCam.normalized * 6;
-				
-				Vector3 newOffset = transform.position + toCam;
+				Vector3 newOffset = transform.position + ballToCam.normalized * 6;
 				newOffset.y = transform.position.y + 5;
 				camTransform.position = newOffset;
 
@@ -248,22 +244,22 @@ public class BallBehaviour : MonoBehaviour {
 		
 		if (inputEnabled) {
 			if (controlType == ControlType.tilt) {
-				float z = Input.acceleration.y;
-				if (z < -SIDE_TILT_LIMIT) z = -SIDE_TILT_LIMIT;
-				else if (z > SIDE_TILT_LIMIT) z = SIDE_TILT_LIMIT;
-				z *= 2.5f;
+				float sideTilt = Input.acceleration.y;
+				if (sideTilt < -SIDE_TILT_LIMIT) sideTilt = -SIDE_TILT_LIMIT;
+				else if (sideTilt > SIDE_TILT_LIMIT) sideTilt = SIDE_TILT_LIMIT;
+				sideTilt *= 2.5f;
 				
-				float wt = -Mathf.Atan2(Input.acceleration.x, Input.acceleration.z);
-				if (wt > FORWARD_TILT_LIMIT || wt < -1.6f)
-					wt = FORWARD_TILT_LIMIT;
-				else if (wt < BACK_TILT_LIMIT)
-					wt = BACK_TILT_LIMIT;
-				wt = 2 * ((wt - BACK_TILT_LIMIT) / (FORWARD_TILT_LIMIT - BACK_TILT_LIMIT)) - 1;
-				wt *= 1.2f;
+				float forwardTilt = -Mathf.Atan2(Input.acceleration.x, Input.acceleration.z);
+				if (forwardTilt > FORWARD_TILT_LIMIT || forwardTilt < -1.6f)
+					forwardTilt = FORWARD_TILT_LIMIT;
+				else if (forwardTilt < BACK_TILT_LIMIT)
+					forwardTilt = BACK_TILT_LIMIT;
+				forwardTilt = 2 * ((forwardTilt - BACK_TILT_LIMIT) / (FORWARD_TILT_LIMIT - BACK_TILT_LIMIT)) - 1;
+				forwardTilt *= 1.2f;
 
-				float velocity = new Vector2(wt, z).magnitude;
+				float velocity = new Vector2(forwardTilt, sideTilt).magnitude;
 				
-				moveBall(0.8f * velocity, wt, z);
+				moveBall(0.8f * velocity, forwardTilt, sideTilt);
 			}
 			
 			if (Input.GetKey(KeyCode.LeftArrow)) {
@@ -340,22 +336,20 @@ public class BallBehaviour : MonoBehaviour {
 	public void pauseUnpause() {
 		if (paused) {
 			paused = false;
-			((GameController) Camera.main.GetComponent(typeof(GameController))).setTimerRunning(true);
+			Camera.main.GetComponent<GameController>().setTimerRunning(true);
 			enableInput();
-			Rigidbody rigidbody = ((Rigidbody) gameObject.GetComponent(typeof(Rigidbody)));
-			rigidbody.isKinematic = false;
-			rigidbody.velocity = prePauseVelocity;
-			rigidbody.angularVelocity = prePauseAngVelocity;
+			rb.isKinematic = false;
+			rb.velocity = prePauseVelocity;
+			rb.angularVelocity = prePauseAngVelocity;
 		}
 		else {
 			if (allowPause) {
 				paused = true;
-				((GameController) Camera.main.GetComponent(typeof(GameController))).setTimerRunning(false);
+				Camera.main.GetComponent<GameController>().setTimerRunning(false);
 				disableInput();
-				Rigidbody rigidbody = ((Rigidbody) gameObject.GetComponent(typeof(Rigidbody)));
-				prePauseVelocity = rigidbody.velocity;
-				prePauseAngVelocity = rigidbody.angularVelocity;
-				rigidbody.isKinematic = true;
+				prePauseVelocity = rb.velocity;
+				prePauseAngVelocity = rb.angularVelocity;
+				rb.isKinematic = true;
 			}
 		}
 	}
