@@ -152,16 +152,16 @@ public class DataAdapter {
 		PlayerPrefs.SetFloat("volume", volume);
 	}
 	
-	public static float getTiltSensivity() {
+	public static float getTiltSensitivity() {
 		return PlayerPrefs.HasKey("tiltSens") ? PlayerPrefs.GetFloat("tiltSens") : 0.75f;
 	}
 	
-	public static void setTiltSensivity(float sens) {
+	public static void setTiltSensitivity(float sens) {
 		PlayerPrefs.SetFloat("tiltSens", sens);
 	}
 
 	public static bool getAutoPivot() {
-		return PlayerPrefs.GetInt("autoPivot", 0) == 1 ? true : false;
+		return PlayerPrefs.GetInt("autoPivot", 0) == 1;
 	}
 	
 	public static void setAutoPivot(bool val) {
@@ -169,7 +169,7 @@ public class DataAdapter {
 	}
 	
 	public static bool getAutoCalibrate() {
-		return PlayerPrefs.GetInt("autocalibrate", 1) == 1 ? true : false;
+		return PlayerPrefs.GetInt("autocalibrate", 1) == 1;
 	}
 
 	public static void setAutoCalibrate(bool val) {

@@ -65,15 +65,15 @@ public class MenuTests : Play {
 		Assert.Equal(3, DataAdapter.getTickets());
 		
 		Assert.Equal(0.75f, DataAdapter.getVolumeLevel());
-		Assert.Equal(0.75f, DataAdapter.getTiltSensivity());
+		Assert.Equal(0.75f, DataAdapter.getTiltSensitivity());
 		Assert.False(DataAdapter.getAutoPivot());
 		Assert.True(DataAdapter.getAutoCalibrate());
 		DataAdapter.setVolumeLevel(0.5f);
-		DataAdapter.setTiltSensivity(0.25f);
+		DataAdapter.setTiltSensitivity(0.25f);
 		DataAdapter.setAutoPivot(true);
 		DataAdapter.setAutoCalibrate(false);
 		Assert.Equal(0.0625f, DataAdapter.getSensoryVolumeLevel());
-		Assert.Equal(0.25f, DataAdapter.getTiltSensivity());
+		Assert.Equal(0.25f, DataAdapter.getTiltSensitivity());
 		Assert.True(DataAdapter.getAutoPivot());
 		Assert.False(DataAdapter.getAutoCalibrate());
 	}
