@@ -32,7 +32,7 @@ public class SpotLightScript : MonoBehaviour {
 			zDelta = -Random.Range(0.5f, 0.9f);
 		}
 		
-		Vector3 up = Camera.mainCamera.transform.position - transform.position;
+		Vector3 up = Camera.main.transform.position - transform.position;
 		transform.LookAt (pointAt, up);
 	}
 }

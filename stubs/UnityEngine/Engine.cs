@@ -223,7 +223,6 @@ namespace UnityEngine {
 
 	public class Camera : Component {
 		public static Camera main { get { return (Camera) Object.FindObjectOfType(typeof(Camera)); } }
-		public static Camera mainCamera { get { return main; } }
 	}
 
 	// kept in memory
