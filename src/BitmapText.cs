@@ -21,8 +21,7 @@ public class BitmapChar {
 	}
 	
 	public BitmapChar makeCopy() {
-		BitmapChar bitmapChar = new BitmapChar(new Rect(extRect), new Rect(0f, 0f, 0f, 0f));
-		return bitmapChar;
+		return new BitmapChar(new Rect(extRect), new Rect(0f, 0f, 0f, 0f));
 	}
 }
 

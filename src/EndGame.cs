@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class EndGame : MonoBehaviour {
 	void OnTriggerEnter(Collider other) {
-		GameController gc = (GameController) Camera.main.GetComponent(typeof(GameController));
+		GameController gc = Camera.main.GetComponent<GameController>();
 		
 		if (gc.lossCollidersDisabled) {
 			return;
