@@ -25,9 +25,7 @@ public class ClampedMultiSlideActuator : MonoBehaviour {
 	
 	public void actuate() {
 		if (!sliding) {
-			Vector3 p = target.position;
-			
-			startPosition = new Vector3(p.x, p.y, p.z);
+			startPosition = target.position;
 			finalPosition = startPosition + new Vector3(slideLength, 0f, 0f);
 			
 			if (finalPosition.x >= min && finalPosition.x <= max) {

@@ -61,7 +61,7 @@ public class JugglingColors : MonoBehaviour {
 	}
 
 	public IEnumerator juggleBalls(){
-		Vector3 offset = new Vector3(0,0,0);
+		Vector3 offset;
 
 		//ball1
 		offset = new Vector3(0,-3,1);

@@ -24,8 +24,7 @@ public class RotateActuator : MonoBehaviour
 		if (!rotating) {
 			qTargetRotation = Quaternion.Euler (targetRotation);
 			
-			Quaternion srot = gameObject.transform.rotation;
-			startRotation = new Quaternion(srot.x, srot.y, srot.z, srot.w);
+			startRotation = gameObject.transform.rotation;
 			
 			rotating = true;
 			startTime = Time.time;

@@ -35,7 +35,6 @@ public class RotateInTime : MonoBehaviour
 		
 		qTargetRotation = Quaternion.Euler(new Vector3(0, theta + this.transform.rotation.eulerAngles.y, 0));
 		
-		Quaternion srot = gameObject.transform.rotation;
-		startRotation = new Quaternion (srot.x, srot.y, srot.z, srot.w);
+		startRotation = gameObject.transform.rotation;
 	}
 }

@@ -20,8 +20,7 @@ public class SlideActuator : MonoBehaviour
 	}
 	
 	public void actuate () {
-		Vector3 p = this.gameObject.transform.position;
-		startPosition = new Vector3(p.x, p.y, p.z);
+		startPosition = gameObject.transform.position;
 		sliding = true;
 		startTime = Time.time;
 	}
