@@ -19,8 +19,8 @@ public class BallBehaviour : MonoBehaviour {
 	private Rigidbody rb;
 	private bool inputEnabled;
 	private ControlType controlType;
-	private Vector3 prePauseVelocity = new Vector3(0, 0, 0);
-	private Vector3 prePauseAngVelocity = new Vector3(0, 0, 0);
+	private Vector3 prePauseVelocity = Vector3.zero;
+	private Vector3 prePauseAngVelocity = Vector3.zero;
 	private const int AUTO_CORRECT_LIMIT = 50;
 	private const float AUTO_CORRECT_DURATION = 0.45f;
 	

@@ -15,7 +15,7 @@ public class Star : MonoBehaviour {
 	}
 	
 	public virtual void Update() {
-		gameObject.transform.LookAt(Camera.main.transform.position, new Vector3(0,1,0));
+		gameObject.transform.LookAt(Camera.main.transform.position, Vector3.up);
 	}
 	
 	IEnumerator animateSpin() {
